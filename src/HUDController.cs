@@ -549,6 +549,7 @@ public class HUDController : UIBase
 	{
 		if(GameController.GetInstance().GameCurrentState == GameState.GameRunning)
 		{
+			m_frameNum = Time.frameCount;
 			PlaySoundById(UISound.EXTRA_SOUND);
 			
 			pauseMenuController.SendMessage("SetVisible", true);

@@ -81,7 +81,7 @@ public class ThrottleController : MonoBehaviour
             float outputVal = 0.0f;
             float powVal = (m_throttleNorm > 0.8f ? 1.0f : m_throttleNorm);
 
-            if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.A)
+            if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_a)
             {
                 outputVal = powVal * 15.0f + 1.0f;
 
@@ -334,7 +334,7 @@ public class ThrottleController : MonoBehaviour
         string throttleBarB;
         string throttleReverseButtonA;
         string throttleReverseButtonB;
-        if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.A)
+        if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_a)
         {
             throttleBarA = "THROTTLEBAR_A";
             throttleReverseButtonA = "THROTTLE_REVERSE_ARROW_A";

@@ -46,7 +46,7 @@ public class UIEditModeHandler : MonoBehaviour
 	public void InitializeEditMode(){
 		INSTANCE = this;
 
-		if(CONST.GAME_UI == UIType.UIClassic || CONST.GAME_UI == UIType.UIRetina)
+		if(CONST.GAME_UI == UIType.UIIphone || CONST.GAME_UI == UIType.UIRetina)
 			InitializeUIIphone();
 		else if (CONST.GAME_UI == UIType.UIIphone5)
 			InitializeUIIphone5();
@@ -431,11 +431,11 @@ public class UIEditModeHandler : MonoBehaviour
         {
             touchedButton = "gaspedalRev";
         }
-        else if (GAME_SETTINGS.ControlType == eControlType.tap && GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_a && throttleABtnInfo.buttonRect.Contains(inputPos))
+        else if (GAME_SETTINGS.ControlType == eControlType.throttle && GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_a && throttleABtnInfo.buttonRect.Contains(inputPos))
         {
             touchedButton = "throttleA";
         }
-        else if (GAME_SETTINGS.ControlType == eControlType.tap && GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_b && throttleBBtnInfo.buttonRect.Contains(inputPos))
+        else if (GAME_SETTINGS.ControlType == eControlType.throttle && GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_b && throttleBBtnInfo.buttonRect.Contains(inputPos))
         {
             touchedButton = "throttleB";
         }
@@ -580,16 +580,16 @@ public class UIEditModeHandler : MonoBehaviour
 	
 	/// <summary>
 	/// With the virtual wheel the e-brake sits nearer the centre and the wheel takes the opposite
-	/// lower corner; the tap control type pushes the e-brake further out than pedals do. Each
+	/// lower corner; the throttle control type pushes the e-brake further out than pedals do. Each
 	/// left-hand value is the right-hand one with X negated.
 	/// </summary>
 	private void DefaultSteeringLayout(){
 		
-		if(CONST.GAME_UI == UIType.UIClassic || CONST.GAME_UI == UIType.UIRetina){
+		if(CONST.GAME_UI == UIType.UIIphone || CONST.GAME_UI == UIType.UIRetina){
 
 			if(GAME_SETTINGS.HUDLayout == eHUDLayout.layout_right){
 				
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(7.50f, -7.951964f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(5.00f, -7.951964f, 0f);
@@ -603,7 +603,7 @@ public class UIEditModeHandler : MonoBehaviour
 			}
 			else{
 				
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(-7.50f, -7.951964f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(-5.00f, -7.951964f, 0f);
@@ -622,7 +622,7 @@ public class UIEditModeHandler : MonoBehaviour
 		if(CONST.GAME_UI == UIType.UIIphone5){
 			if(GAME_SETTINGS.HUDLayout == eHUDLayout.layout_right){
 
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(10.25f, -7.951964f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(7.00f, -7.951964f, 0f);
@@ -635,7 +635,7 @@ public class UIEditModeHandler : MonoBehaviour
 			}
 			else {
 				
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(-10.25f, -7.951964f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(-7.00f, -7.951964f, 0f);
@@ -650,7 +650,7 @@ public class UIEditModeHandler : MonoBehaviour
 		else if(CONST.GAME_UI == UIType.UIIpad || CONST.GAME_UI == UIType.UIIpadRetina){
 			if(GAME_SETTINGS.HUDLayout == eHUDLayout.layout_right){
 
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(8.60f, -8.633652f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(5.65f, -8.633652f, 0f);
@@ -663,7 +663,7 @@ public class UIEditModeHandler : MonoBehaviour
 			}
 			else {
 				
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(-8.60f, -8.633652f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(-5.65f, -8.633652f, 0f);
@@ -679,7 +679,7 @@ public class UIEditModeHandler : MonoBehaviour
 			Debug.Log("DefaultSteeringLayout");
 			if(GAME_SETTINGS.HUDLayout == eHUDLayout.layout_right){
 				
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(8.50f, -8.351919f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(6.30f, -8.351919f, 0f);
@@ -692,7 +692,7 @@ public class UIEditModeHandler : MonoBehaviour
 			}
 			else {
 				
-				if(GAME_SETTINGS.ControlType == eControlType.tap)
+				if(GAME_SETTINGS.ControlType == eControlType.throttle)
 					ebreakBtnObject.transform.localPosition = new Vector3(-8.50f, -8.351919f, 0f);
 				else
 					ebreakBtnObject.transform.localPosition = new Vector3(-6.30f, -8.351919f, 0f);

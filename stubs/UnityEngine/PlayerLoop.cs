@@ -158,15 +158,34 @@ namespace UnityEngine
 		/// </summary>
 		internal static GameObject Clone(GameObject original)
 		{
+			GameObject clone = CloneQuiet(original);
+			clone.name = original.name + "(Clone)";
+			RefreshActive(clone);
+			return clone;
+		}
+
+		/// <summary>
+		/// Puts copies of every root GameObject of a scene file into the scene, then runs their
+		/// Awake and OnEnable, so each object's Awake finds the others (stand-in only).
+		/// </summary>
+		public static void LoadScene(string file)
+		{
+			List<GameObject> roots = new List<GameObject>();
+			foreach (System.Xml.Linq.XElement element in System.Xml.Linq.XElement.Load(file).Elements())
+				roots.Add(CloneQuiet(Prefab.Parse(element.ToString())));
+			foreach (GameObject root in roots)
+				RefreshActive(root);
+		}
+
+		private static GameObject CloneQuiet(GameObject original)
+		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject clone = CloneTree(original, null, map);
-			clone.name = original.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyValues((Component)pair.Key, (Component)pair.Value, map);
 			}
-			RefreshActive(clone);
 			return clone;
 		}
 
