@@ -198,7 +198,7 @@ public static class Host
 		int dot = path.LastIndexOf('.');
 		string typeName = path.Substring(0, dot);
 		string member = path.Substring(dot + 1);
-		foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+		foreach (Assembly assembly in new Assembly[] { typeof(GameManager).Assembly, typeof(Application).Assembly })
 		{
 			foreach (Type type in assembly.GetTypes())
 			{

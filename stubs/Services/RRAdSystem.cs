@@ -1,5 +1,5 @@
 // Stand-in for the game's ad systems (RRAdSystem, RRAdSystemOld and their Android kinds): they keep
-// and print what they are given and show no ads.
+// and print what they are given, last for the whole run and show no ads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,7 @@ public class RRAdSystem : MonoBehaviour
 	void Awake()
 	{
 		INSTANCE = this;
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public void InitServerInfo(string url)
@@ -58,6 +59,11 @@ public class RRAdSystemOld : MonoBehaviour
 {
 	private string m_requestUrl;
 	private IDictionary m_placementIds;
+
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
 
 	public void Initialize(string requestUrl, IDictionary placementIds)
 	{
