@@ -182,11 +182,17 @@ public static class Host
 	}
 
 	/// <summary>
-	/// A finger pressing and lifting on a control.
+	/// A finger on a control for a frame, lifted the next: the touch reaches Input, then the press
+	/// and the tap reach the control.
 	/// </summary>
 	private static void Tap(string name)
 	{
 		AutoSpriteControlBase control = Find(name).GetComponent<AutoSpriteControlBase>();
+		Camera camera = Array.Find(Camera.allCameras, c => c.name == "UICamera");
+		Input.SetTouch(9, camera ? (Vector2)camera.WorldToScreenPoint(control.transform.position) : Vector2.zero);
+		PlayerLoop.RunFrame(FRAME);
+		Input.EndTouch(9);
+		PlayerLoop.RunFrame(FRAME);
 		if (UIManager.instance.IsInputLocked())
 			Console.WriteLine("(input is locked)");
 		control.OnInput(POINTER_INFO.INPUT_EVENT.PRESS);
