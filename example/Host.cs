@@ -265,8 +265,9 @@ public static class Host
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
 			UISlider slider = go.GetComponent<UISlider>();
 			UIButton button = go.GetComponent<UIButton>();
+			string mark = button != null && button.controlState != UIButton.CONTROL_STATE.NORMAL ? " " + button.controlState : string.Empty;
 			if (text != null && !text.IsHidden() && !string.IsNullOrEmpty(text.Text))
-				Console.WriteLine("  " + go.name + ": " + text.Text);
+				Console.WriteLine("  " + go.name + ": " + text.Text + mark);
 			else if (toggle != null && !toggle.IsHidden())
 				Console.WriteLine("  " + go.name + " <" + toggle.StateName + ">");
 			else if (bar != null && !bar.IsHidden())
@@ -274,7 +275,7 @@ public static class Host
 			else if (slider != null && !slider.IsHidden())
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} = {1:F2}", go.name, slider.Value));
 			else if (button != null && !button.IsHidden())
-				Console.WriteLine("  [" + go.name + "]" + (button.controlState != UIButton.CONTROL_STATE.NORMAL ? " " + button.controlState : string.Empty));
+				Console.WriteLine("  [" + go.name + "]" + mark);
 		}
 	}
 

@@ -12,8 +12,9 @@ public class RRControllerBase : MonoBehaviour
 }
 
 /// <summary>
-/// Keyboard, gamepad and touch input. Each frame it raises the bound events; every handler of an
-/// event gets the same eInputEvent by ref in turn, and isDirty tells that one has used it. The
+/// Keyboard, gamepad and touch input. Each frame it raises the bound events: the handlers of an
+/// event get the same eInputEvent by ref in turn, in the order they were bound, until one marks it
+/// used (isDirty), so a popup that takes the back key keeps it from the screens under it. The
 /// Android back key arrives as Escape.
 /// </summary>
 public class RRInput : RRControllerBase
@@ -152,21 +153,19 @@ public class RRInput : RRControllerBase
 		eInputEvent evt = new eInputEvent();
 		evt.controllerType = AnyActiveController() ? eControllerType.Joystick : eControllerType.Keyboard;
 
-		if (Input.GetKeyDown(KeyCode.Escape) && m_deviceBack != null)
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			m_deviceBack(ref evt);
+			Raise(m_deviceBack, evt);
 		}
 
-		evt.isDirty = false;
-		if (GetKeyDown(eKey.Action1) && m_ok != null)
+		if (GetKeyDown(eKey.Action1))
 		{
-			m_ok(ref evt);
+			Raise(m_ok, evt);
 		}
 
-		evt.isDirty = false;
-		if (GetKeyDown(eKey.Action2) && m_cancel != null)
+		if (GetKeyDown(eKey.Action2))
 		{
-			m_cancel(ref evt);
+			Raise(m_cancel, evt);
 		}
 
 		for (int i = 0; i < NAV_KEYS.Length; ++i)
@@ -196,6 +195,19 @@ public class RRInput : RRControllerBase
 		if (m_update != null)
 		{
 			m_update();
+		}
+	}
+
+	private static void Raise(RRControllerEvent handlers, eInputEvent evt)
+	{
+		if (handlers == null)
+			return;
+
+		foreach (RRControllerEvent handler in handlers.GetInvocationList())
+		{
+			if (evt.isDirty)
+				break;
+			handler(ref evt);
 		}
 	}
 
