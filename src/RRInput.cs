@@ -79,29 +79,24 @@ public class RRInput : RRControllerBase
 
 	public bool GetKey(eKey key)
 	{
-		foreach (KeyCode code in KEY_MAP[(int)key])
-		{
-			if (Input.GetKey(code))
-				return true;
-		}
-		return false;
+		return AnyCode(key, Input.GetKey);
 	}
 
 	public bool GetKeyDown(eKey key)
 	{
-		foreach (KeyCode code in KEY_MAP[(int)key])
-		{
-			if (Input.GetKeyDown(code))
-				return true;
-		}
-		return false;
+		return AnyCode(key, Input.GetKeyDown);
 	}
 
 	public bool GetKeyUp(eKey key)
 	{
+		return AnyCode(key, Input.GetKeyUp);
+	}
+
+	private static bool AnyCode(eKey key, System.Func<KeyCode, bool> test)
+	{
 		foreach (KeyCode code in KEY_MAP[(int)key])
 		{
-			if (Input.GetKeyUp(code))
+			if (test(code))
 				return true;
 		}
 		return false;
