@@ -42,16 +42,23 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Loads a level as the game would, with the objects the intro keeps for the whole run.
+	/// Loads a level as the game would: a game not yet started starts at the intro, which keeps
+	/// its game objects for the whole run and goes on to the main menu.
 	/// </summary>
 	public static void Load(string scene, string playMode)
 	{
 		PlayerLoop.levelLoaded -= OnLevelLoaded;
 		PlayerLoop.levelLoaded += OnLevelLoaded;
 		if (GameManager.Instance == null)
-			PlayerLoop.LoadScene(ScenePath("persistent"));
+		{
+			Application.LoadLevel("intro");
+			for (int i = 0; i < 10 && Application.loadedLevelName != CONST.MAIN_MENU; ++i)
+				PlayerLoop.RunFrame(FRAME);
+		}
 		if (playMode != null)
 			GameManager.Instance.PlayMode = (ePlayMode)Enum.Parse(typeof(ePlayMode), "playmode_" + playMode);
+		if (scene == "intro")
+			return;
 		Application.LoadLevel(scene == "race" ? "track_1" : scene);
 		PlayerLoop.RunFrame(FRAME);
 	}
