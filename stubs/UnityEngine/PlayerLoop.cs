@@ -417,7 +417,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_pendingLevel = null;
 			levelLoaded = null;
-			Time.timeScale = 1f;
+			Time.Reset();
 			Input.Clear();
 			PlayerPrefs.DeleteAll();
 		}

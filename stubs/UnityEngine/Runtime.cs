@@ -162,11 +162,21 @@ namespace UnityEngine
 	public static class Time
 	{
 		private static float s_timeScale = 1f;
+		private static double s_time;
+		private static double s_realtime;
 
 		public static float deltaTime { get; private set; }
-		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
+
+		public static float time
+		{
+			get { return (float)s_time; }
+		}
+
+		public static float realtimeSinceStartup
+		{
+			get { return (float)s_realtime; }
+		}
 
 		public static float timeScale
 		{
@@ -178,8 +188,16 @@ namespace UnityEngine
 		{
 			frameCount++;
 			deltaTime = seconds * s_timeScale;
-			time += deltaTime;
-			realtimeSinceStartup += seconds;
+			s_time += deltaTime;
+			s_realtime += seconds;
+		}
+
+		internal static void Reset()
+		{
+			s_timeScale = 1f;
+			s_time = 0;
+			s_realtime = 0;
+			frameCount = 0;
 		}
 	}
 
