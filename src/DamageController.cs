@@ -23,7 +23,7 @@ public class DamageController : MonoBehaviour
 	
 	public void OnCollision(float carDamage)
 	{
-		// Caps input at 100 and passes it straight to the bar value.
-		m_damageBar.Value = Mathf.Min(carDamage, 100);
+		// Damage runs from 0 to 100, capped there, and the bar from 0 to 1.
+		m_damageBar.Value = Mathf.Min(carDamage, 100) / 100.0f;
 	}
 }

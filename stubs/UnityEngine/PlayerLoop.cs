@@ -419,6 +419,7 @@ namespace UnityEngine
 			levelLoaded = null;
 			Time.Reset();
 			Input.Clear();
+			Application.loadedLevelName = string.Empty;
 			PlayerPrefs.DeleteAll();
 		}
 	}
