@@ -90,6 +90,7 @@ public class UIButtonGesture : MonoBehaviour
             if (m_currentState != null)
                 m_currentState.BroadcastMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
     		m_currentState = m_stateList[key];
+    		SetNormal();
     	}
     }
     

@@ -17,20 +17,23 @@ public abstract class GameTest : IDisposable
 	/// <summary>
 	/// The score server stand-in, reached through http_proxy like the game's fixed URLs.
 	/// </summary>
-	protected static readonly ScoreServer Server = StartServer();
+	protected static readonly ScoreServer Server;
 
 	private readonly TextWriter m_console = Console.Out;
 	private readonly StringWriter m_output = new StringWriter();
 
-	private static ScoreServer StartServer()
+	/// <summary>
+	/// Started before any test, since HttpClient reads http_proxy once. Its newest android
+	/// versions are this build's, so no update popup comes up unless a test asks for one.
+	/// </summary>
+	static GameTest()
 	{
 		string versions = Path.Combine(Path.GetTempPath(), "racer-test-versions.xml");
-		File.WriteAllText(versions, "<versions><platform id=\"android\"><type id=\"full\"><version id=\"1.2\"/><version id=\"2.1\"/></type>" +
+		File.WriteAllText(versions, "<versions><platform id=\"android\"><type id=\"full\"><version id=\"1.2\"/><version id=\"1.3\"/></type>" +
 			"<type id=\"lite\"><version id=\"1.3\"/></type></platform><platform id=\"amazon\"><type id=\"full\"><version id=\"1.4\"/></type></platform></versions>");
-		ScoreServer server = new ScoreServer(0, versions);
-		server.Start();
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-		return server;
+		Server = new ScoreServer(0, versions);
+		Server.Start();
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
 	}
 
 	protected GameTest()
