@@ -1,7 +1,5 @@
 // Stand-in for the EZ GUI UIButton and UIBtnChangePanel controls: a tap calls methodToInvoke on
 // scriptWithMethodToInvoke at once.
-using System;
-using System.Reflection;
 using UnityEngine;
 
 public class UIButton : AutoSpriteControlBase
@@ -30,23 +28,8 @@ public class UIButton : AutoSpriteControlBase
 
 	protected override void OnTapped()
 	{
-		if (scriptWithMethodToInvoke == null || string.IsNullOrEmpty(methodToInvoke))
-			return;
-		for (Type t = scriptWithMethodToInvoke.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo m = t.GetMethod(methodToInvoke, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			if (m == null)
-				continue;
-			try
-			{
-				m.Invoke(scriptWithMethodToInvoke, null);
-			}
-			catch (TargetInvocationException e)
-			{
-				Debug.LogException(e.InnerException ?? e);
-			}
-			return;
-		}
+		if (scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
+			Messages.Call(scriptWithMethodToInvoke, methodToInvoke);
 	}
 }
 
