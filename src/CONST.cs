@@ -64,6 +64,8 @@ public class CONST
 	public static string KEY_LICENSE_STATE = "license_state";
 	public static string KEY_CURRENT_CAR = "current_car";
 	public static string KEY_DRIFT_TYPE = "drift_type";
+	public static string KEY_LAST_SCORE = "last_score";
+	public static string KEY_LAST_RACE_TIME = "last_race_time";
 	public static string KEY_EBREAK_BUTTON = "ui_ebreak_button";
 	public static string KEY_GASPEDAL_BUTTON = "ui_gaspedal_button";
 	public static string KEY_GASPEDALREV_BUTTON = "ui_gaspedalrev_button";

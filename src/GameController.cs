@@ -152,8 +152,8 @@ public class GameController : MonoBehaviour
 	public void UpdateScore(string reason)
 	{
 		float raceTime = HUDController.GetInstance().Timer.raceTime();
-		PlayerPrefs.SetInt("last_score", m_score);
-		PlayerPrefs.SetFloat("last_race_time", raceTime);
+		PlayerPrefs.SetInt(CONST.KEY_LAST_SCORE, m_score);
+		PlayerPrefs.SetFloat(CONST.KEY_LAST_RACE_TIME, raceTime);
 		Debug.Log("UpdateScore " + reason + ": score " + m_score + ", time " + raceTime);
 	}
 

@@ -243,6 +243,6 @@ public class ServerTests : GameTest
 
 		Assert.Equal(new[] { "score 150", "combo 3", "damage 20", "off track", "score 50" }, heard);
 		GameController.GetInstance().UpdateScore(GameEvent.PRACTICE_END);
-		Assert.Equal(200, PlayerPrefs.GetInt("last_score"));
+		Assert.Equal(200, PlayerPrefs.GetInt(CONST.KEY_LAST_SCORE));
 	}
 }
