@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -307,13 +308,7 @@ public static class Host
 	private static string Describe(object value)
 	{
 		if (value is Array)
-			return "[" + string.Join(", ", (IEnumerable<object>)new List<object>(((System.Collections.IEnumerable)value).Cast())) + "]";
+			return "[" + string.Join(", ", ((Array)value).Cast<object>()) + "]";
 		return value == null ? "null" : value.ToString();
-	}
-
-	private static IEnumerable<object> Cast(this System.Collections.IEnumerable items)
-	{
-		foreach (object item in items)
-			yield return item;
 	}
 }
