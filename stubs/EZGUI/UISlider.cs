@@ -32,18 +32,14 @@ public class UISlider : AutoSpriteControlBase
 
 	void Start()
 	{
-		Transform existing = transform.FindChild("Knob");
-		if (existing != null)
-			m_knob = existing.GetComponent<UIScrollKnob>();
-		if (m_knob != null)
-			return;
-		GameObject knob = existing != null ? existing.gameObject : new GameObject("Knob");
-		if (existing == null)
+		Transform knob = transform.FindChild("Knob");
+		if (knob == null)
 		{
-			knob.transform.parent = transform;
-			knob.transform.localPosition = Vector3.zero;
+			knob = new GameObject("Knob").transform;
+			knob.parent = transform;
+			knob.localPosition = Vector3.zero;
 		}
-		m_knob = knob.AddComponent<UIScrollKnob>();
+		m_knob = knob.GetComponent<UIScrollKnob>() ?? knob.gameObject.AddComponent<UIScrollKnob>();
 	}
 }
 
