@@ -157,7 +157,7 @@ public class UIBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Highlights the first registered button that is visible.
+	/// Highlights the first registered button that is visible; the other visible ones are set normal.
 	/// </summary>
 	protected void FindNextNav()
 	{
@@ -171,9 +171,9 @@ public class UIBase : MonoBehaviour
 		{
 			if (nav.owner != null && nav.owner.activeInHierarchy)
 			{
-				currentNav = nav;
-				SetUIControlState(nav.owner, true);
-				break;
+				SetUIControlState(nav.owner, currentNav == null);
+				if (currentNav == null)
+					currentNav = nav;
 			}
 		}
 	}

@@ -226,6 +226,8 @@ public class PauseMenuTests : GameTest
 		Assert.False(PopUpController.INSTANCE.IsPopupActive());
 		AssertPaused(true);
 		Assert.Equal(UIButton.CONTROL_STATE.OVER, State("UI2ExitRaceBtn"));
+		Do("press DownArrow", "press JoystickButton0", "press JoystickButton1");
+		Assert.Single(ShowScreen().Split('\n'), line => line.TrimEnd().EndsWith(" OVER"));
 		Do("press JoystickButton1");
 		AssertPaused(false);
 	}

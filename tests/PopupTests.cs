@@ -119,6 +119,7 @@ public class PopupTests : GameTest
 		m_popups.ShowInfoPopup("Wait", "Body", target, "Done", true);
 		Do("frames 20", "press Escape");
 		Assert.True(Get<UIButton>("UICloseBtn").IsHidden());
+		Assert.DoesNotContain("UICloseBtn: X", ShowScreen());
 		Assert.True(m_popups.IsPopupActive());
 		Assert.Equal("yes no no ", target.Calls);
 	}

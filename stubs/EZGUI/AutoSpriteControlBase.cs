@@ -58,6 +58,10 @@ public class AutoSpriteControlBase : MonoBehaviour
 	public void Hide(bool tf)
 	{
 		hidden = tf;
+		// The control's own text, a SpriteText on the same object, is hidden and shown with it.
+		SpriteText text = GetComponent<SpriteText>();
+		if (text != null)
+			text.Hide(tf);
 	}
 
 	public bool IsHidden()
