@@ -161,11 +161,6 @@ public class UIBase : MonoBehaviour
 	/// </summary>
 	protected void FindNextNav()
 	{
-		if (CanUseCaurrentNav)
-		{
-			SetUIControlState(currentNav.owner, false);
-		}
-
 		currentNav = null;
 		foreach (UIButtonNavigation nav in m_navButtons)
 		{
