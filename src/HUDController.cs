@@ -622,6 +622,7 @@ public class HUDController : UIBase
 		else if(ThrottleHandled != -1)
 		{				
 			HandleThrottleDecelaration();
+			ThrottleHandled = -1;
 		}
 		
 		if(RRInput.Instance.GetKey(RRInput.eKey.Action5)) 

@@ -703,10 +703,10 @@ public class PauseMenuController : UIBase
 	public void OnPause()
 	{
 		isPaused	= true;
-		// The control and steering buttons are blocked from touch while paused, and OnResume turns
-		// touch back on.
-		m_controlExtBtn.touchEnable	= false;
-		m_steeringTypeBtn.touchEnable	= false;
+		// The control and steering buttons are blocked from touch while a gamepad is in use, and
+		// OnResume turns touch back on.
+		m_controlExtBtn.touchEnable	= !RRInput.AnyActiveController();
+		m_steeringTypeBtn.touchEnable	= !RRInput.AnyActiveController();
 		PlaySoundById( UISound.EXTRA_SOUND );
 
 		// In multiplayer the pause is also sent to the other side through SendPauseRequest.

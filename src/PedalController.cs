@@ -260,6 +260,12 @@ public class PedalController : MonoBehaviour
         // The null check covers callbacks that arrive before Start has found the buttons.
         if (m_pedalActive && m_gasPedal != null)
         {
+            // A held pedal is let go, since Update no longer runs to release it.
+            if (m_state == ePedalState.Accel)
+                m_playerRef.updateMotor(0.0f, true);
+            else if (m_state == ePedalState.Reverse)
+                m_playerRef.updateReverseMotor(0.0f, true);
+            State = ePedalState.None;
             m_pedalActive = false;
             m_gasPedal.Hide(true);
             m_reversePedal.Hide(true);

@@ -267,6 +267,7 @@ public class PluginsController : MonoBehaviour
 				Debug.Log("Initializing Facebook!");
 				AndroidFBisActive=true;
 			}
+			www.Dispose();
 			isCheckingFB=false;
 		}
 		yield return 0;

@@ -57,6 +57,9 @@ public class PopUpController : UIBase {
 			instance = this;
 			DontDestroyOnLoad(this.gameObject);
 		}
+		else {
+			Destroy(this.gameObject);
+		}
 	}
 	
 	public override void Start() {
@@ -196,6 +199,7 @@ public class PopUpController : UIBase {
 		trackTextRoot.SetActiveRecursively(false);
 		normalTextRoot.SetActiveRecursively(false);
 		upgradeRoot.SetActiveRecursively(true);
+		targetMono = null;
 		panelButton.scriptWithMethodToInvoke = this;
 		panelButton.methodToInvoke = "OnDone";
 		closeButton.methodToInvoke = "OnDone";
@@ -522,7 +526,11 @@ public class PopUpController : UIBase {
 			{
 				evt.isDirty = true;
 				PlaySoundById(UISound.BACK_SOUND);
-				OnCancel();
+				// Back closes an info popup as its close button does, and cancels any other.
+				if(currentPopUp == PopupType.InfoPopup)
+					SendMessage(closeButton.methodToInvoke);
+				else
+					OnCancel();
 			}
 		}
 		else if(!canCancelPopus)
@@ -672,9 +680,9 @@ public class PopUpController : UIBase {
 				if(closeButton.IsHidden() == false)
 				{
 					if(Time.timeScale <= 0.0f)
-						SendMessage("OnDone");
+						SendMessage(closeButton.methodToInvoke);
 					else
-						Invoke("OnDone", 0.2f);
+						Invoke(closeButton.methodToInvoke, 0.2f);
 				}
 			}
 			else if(currentNav != null)

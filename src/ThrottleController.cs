@@ -233,10 +233,10 @@ public class ThrottleController : MonoBehaviour
                     {
                         if (m_state == eThrottleState.Acceleration)
                         {
-                            // When another finger touches the bar during acceleration, the stored
-                            // norm is cleared and the loop goes on to check the remaining touches.
+                            // When another finger touches the bar during acceleration, its norm is
+                            // dropped and the loop goes on to check the remaining touches.
                             if (m_fingerIndex != Input.touches[i].fingerId)
-                                m_throttleNorm = 0;
+                                norm = 0;
                             else
                                 break;
                         }
@@ -273,6 +273,12 @@ public class ThrottleController : MonoBehaviour
     {
         if (m_throttleActive && m_throttleBar != null)
         {
+            // A held bar or reverse button is let go, since Update no longer runs to release it.
+            if (m_state == eThrottleState.Acceleration)
+                m_playerRef.updateMotor(0.0f, true);
+            else if (m_state == eThrottleState.Reverse)
+                m_playerRef.updateReverseMotor(0.0f, true);
+            State = eThrottleState.None;
             m_throttleActive = false;
             m_throttleBar.Hide(true);
             m_reverseButton.Hide(true);

@@ -171,12 +171,13 @@ public class Timer : MonoBehaviour
 
 	/// <summary>
 	/// A down counter starts at downTime, and any other counter starts at zero. Either way the
-	/// timer then runs.
+	/// timer then runs, and the low-time warning can start again.
 	/// </summary>
 	public void setupTimer()
 	{
 		timeCounter = 0.0f;
 		currentTime = 0.0f;
+		timeOut = null;
 		if(isDownCounter)
 		{
 			timeCounter = downTime;
@@ -207,6 +208,7 @@ public class Timer : MonoBehaviour
 	{
 		timeCounter = 0.0f;
 		currentTime = 0.0f;
+		timeOut = null;
 		if(isDownCounter)
 		{
 			timeCounter = downTime;
@@ -217,8 +219,8 @@ public class Timer : MonoBehaviour
 	
 	public void extendTime()
 	{
-		// Subtracts 3 from the counter whether it counts down or up.
-		timeCounter = timeCounter - 3.0f;
+		// Gives the down counter 3 more seconds.
+		timeCounter = timeCounter + 3.0f;
 	}
 
 	public float getTime()

@@ -84,7 +84,7 @@ public class UIButtonExtentionMulti : MonoBehaviour
             
             
 		if (--currentIndex < 0) {
-			// Wraps from the first string to the last; an empty list gives -1 and SetText throws.
+			// Wraps from the first string to the last; an empty list gives -1, which SetText ignores.
 			currentIndex = LocalizedStrings.Length - 1;
 		}
 		
@@ -107,6 +107,9 @@ public class UIButtonExtentionMulti : MonoBehaviour
     
     void SetText(int index) 
     {
+		// With an empty list the label stays as authored.
+		if (LocalizedStrings.Length == 0)
+			return;
 		hoverText.Text = Language.Get(LocalizedStrings[index]);
 		normalText.Text = Language.Get(LocalizedStrings[index]);
     }

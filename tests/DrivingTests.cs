@@ -40,6 +40,10 @@ public class DrivingTests : GameTest
 		Assert.False(Car.reverseReleased);
 		Do("key S up", "frames 1");
 		Assert.True(Car.reverseReleased);
+		// Once let go, the key leaves the motor to the other controls.
+		Car.updateMotor(0.4f, false);
+		Do("frames 1");
+		Assert.Equal(0.4f, Car.motorInput);
 		Do("press C");
 		Assert.Equal(eCameraMode.High, GAME_SETTINGS.CameraMode);
 		Assert.Equal(8.0f, Get<CameraFollow>("RaceCamera").distance);

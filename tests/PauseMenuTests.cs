@@ -95,6 +95,15 @@ public class PauseMenuTests : GameTest
 		Assert.True(Get<UIProgressBar>("THROTTLEBAR_B").IsHidden());
 		Assert.Equal(eSteeringType.virtual_wheel, GAME_SETTINGS.SteeringType);
 		Assert.False(Get<carController>("PlayerCar").accelerometerSteering);
+
+		// Paused by key, the buttons take a click that reaches them before the game sees a touch.
+		Do("tap UI5MSConfirmBtn", "tap UI5ResumeGameBtn", "frames 1", "press P");
+		foreach (string button in new string[] { "UI3MainSettingsBtn", "UI1ControlsBtn" })
+		{
+			Get<UIButton>(button).OnInput(POINTER_INFO.INPUT_EVENT.PRESS);
+			Get<UIButton>(button).OnInput(POINTER_INFO.INPUT_EVENT.TAP);
+		}
+		Assert.Equal(eControlType.throttle, GAME_SETTINGS.ControlType);
 	}
 
 	[Fact]

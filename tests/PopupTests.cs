@@ -89,6 +89,17 @@ public class PopupTests : GameTest
 		// An empty queue calls back at once.
 		m_popups.ShowQueuedPopup(target, "Done");
 		Assert.Equal("done done done ", target.Calls);
+
+		// A gamepad's select goes through the queue as the close button does.
+		m_popups.AddQueuedInfoPopup("third", "three");
+		m_popups.AddQueuedInfoPopup("fourth", "four");
+		Do("gamepad on");
+		m_popups.ShowQueuedPopup(target, "Done");
+		Do("frames 20", "press JoystickButton0", "frames 10");
+		Assert.Contains("UITextTitle: FOURTH", Shown());
+		Do("press JoystickButton0", "frames 10");
+		Assert.False(m_popups.IsPopupActive());
+		Assert.Equal("done done done done ", target.Calls);
 	}
 
 	[Fact]
@@ -115,19 +126,26 @@ public class PopupTests : GameTest
 		Do("press Escape");
 		Assert.False(m_popups.IsPopupActive());
 		Assert.Equal("yes no no ", target.Calls);
+		// Back closes an info popup as its close button does.
+		m_popups.ShowInfoPopup("Note", "Body", target, "Done");
+		Do("frames 20", "press Escape");
+		Assert.False(m_popups.IsPopupActive());
+		Assert.Equal("yes no no done ", target.Calls);
 
 		m_popups.ShowInfoPopup("Wait", "Body", target, "Done", true);
 		Do("frames 20", "press Escape");
 		Assert.True(Get<UIButton>("UICloseBtn").IsHidden());
 		Assert.DoesNotContain("UICloseBtn: X", ShowScreen());
 		Assert.True(m_popups.IsPopupActive());
-		Assert.Equal("yes no no ", target.Calls);
+		Assert.Equal("yes no no done ", target.Calls);
 	}
 
 	[Fact]
 	public void TheUpgradePopupShowsTheUpgradeTextsAndCloses()
 	{
-		Start();
+		Target target = Start();
+		m_popups.ShowInfoPopup("Title", "Body", target, "Done");
+		Do("frames 20", "tap UICloseBtn");
 		m_popups.ShowUpgradePopup();
 		string screen = Shown();
 		Assert.Contains("UITextTitle: UPGRADE TO THE FULL GAME", screen);
@@ -135,5 +153,7 @@ public class PopupTests : GameTest
 		Assert.DoesNotContain("UIRightBtn", screen);
 		Do("tap UICloseBtn");
 		Assert.False(m_popups.IsPopupActive());
+		// The info popup before it is not called back again.
+		Assert.Equal("done ", target.Calls);
 	}
 }

@@ -56,6 +56,9 @@ public class RaceTests : GameTest
 		Assert.Equal("LAP 1/3", Shown("TEXT_LAP_COUNT"));
 		Assert.Equal("OPPONENT", Shown("TEXT_OPPONENT"));
 		Assert.Equal("kph", Get<UIStateToggleBtn>("HUD_MPH_KPH").StateName);
+
+		Do("send TEXT_TIMER extendTime", "frames 1");
+		Assert.Equal("02:02", Shown("TEXT_TIMER"));
 	}
 
 	[Fact]
@@ -122,6 +125,12 @@ public class RaceTests : GameTest
 		Assert.Equal(GameState.GameFinished, GameController.GetInstance().GameCurrentState);
 		Assert.Equal("TIME'S UP!", Shown("HUD_TEXT_DRIFT"));
 		Assert.Equal("00:00", Shown("TEXT_TIMER"));
+
+		// A race started again on the same clock warns and times up again.
+		GameController.GetInstance().SendMessage("OnGameStart", new GameEvent(GameEvent.START_GAME));
+		Do("wait 240");
+		Assert.Equal(10, Beeps());
+		Assert.Equal(GameState.GameFinished, GameController.GetInstance().GameCurrentState);
 	}
 
 	[Fact]

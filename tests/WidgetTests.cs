@@ -85,6 +85,12 @@ public class WidgetTests : GameTest
 		Assert.Equal("NORMAL:" + Language.Get("cancel"), Shown("LanguageButton"));
 		Pointer("LanguageButton/UIRightButton", POINTER_INFO.INPUT_EVENT.TAP);
 		Assert.Equal("NORMAL:YES", Shown("LanguageButton"));
+
+		// With no strings the arrows leave the label as it is.
+		Get<UIButtonExtentionMulti>("LanguageButton").LocalizedStrings = new string[0];
+		Pointer("LanguageButton/UILeftButton", POINTER_INFO.INPUT_EVENT.TAP);
+		Pointer("LanguageButton/UIRightButton", POINTER_INFO.INPUT_EVENT.TAP);
+		Assert.Equal("NORMAL:YES", Shown("LanguageButton"));
 	}
 
 	[Fact]
