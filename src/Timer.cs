@@ -171,12 +171,13 @@ public class Timer : MonoBehaviour
 
 	/// <summary>
 	/// A down counter starts at downTime, and any other counter starts at zero. Either way the
-	/// timer then runs, and the low-time warning can start again.
+	/// timer then runs, and the low-time warning can start again with the old one's beeps stopped.
 	/// </summary>
 	public void setupTimer()
 	{
 		timeCounter = 0.0f;
 		currentTime = 0.0f;
+		cleanupTimer();
 		timeOut = null;
 		if(isDownCounter)
 		{
@@ -208,6 +209,7 @@ public class Timer : MonoBehaviour
 	{
 		timeCounter = 0.0f;
 		currentTime = 0.0f;
+		cleanupTimer();
 		timeOut = null;
 		if(isDownCounter)
 		{

@@ -126,9 +126,17 @@ public class RaceTests : GameTest
 		Assert.Equal("TIME'S UP!", Shown("HUD_TEXT_DRIFT"));
 		Assert.Equal("00:00", Shown("TEXT_TIMER"));
 
-		// A race started again on the same clock warns and times up again.
+		// A race started again on the same clock warns and times up again; started again during
+		// the warning, the old beeps stop.
 		GameController.GetInstance().SendMessage("OnGameStart", new GameEvent(GameEvent.START_GAME));
-		Do("wait 240");
+		Do("wait 225");
+		Assert.Equal(3, Beeps());
+		GameController.GetInstance().SendMessage("OnGameStart", new GameEvent(GameEvent.START_GAME));
+		Do("wait 30");
+		string output = TakeOutput();
+		Assert.DoesNotContain("RuningOutOfTime", output);
+		Assert.DoesNotContain("Error", output);
+		Do("wait 210");
 		Assert.Equal(10, Beeps());
 		Assert.Equal(GameState.GameFinished, GameController.GetInstance().GameCurrentState);
 	}
