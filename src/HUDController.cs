@@ -176,7 +176,7 @@ public class HUDController : UIBase
 
 				// The true argument also picks up inactive sprites, so children that are hidden
 				// now still render through the UI camera.
-				PackedSprite[] spriteControls = be.GetComponentsInChildren<PackedSprite>(true);
+				PackedSprite[] spriteControls = uiRoot.GetComponentsInChildren<PackedSprite>(true);
 				foreach(PackedSprite sprite in spriteControls)
 				{
 					sprite.RenderCamera = uiCamera;
@@ -186,16 +186,16 @@ public class HUDController : UIBase
 			}
 		}
 		
-		m_comboContoller = new ComboController(be);
-		replayGO = GameUtil.FindChildByName(be, "HUD_HIGHLIGHTS_TOPBAR");		
-		hudTextsGO = GameUtil.FindChildByName(be, "HUD_TEXTS");		
-		steeringWheelGO = GameUtil.FindChildByName(be, "STEERING");
-		cinematicGO = GameUtil.FindChildByName(be, "HUD_CINEMATIC");
+		m_comboContoller = new ComboController(uiRoot);
+		replayGO = GameUtil.FindChildByName(uiRoot, "HUD_HIGHLIGHTS_TOPBAR");		
+		hudTextsGO = GameUtil.FindChildByName(uiRoot, "HUD_TEXTS");		
+		steeringWheelGO = GameUtil.FindChildByName(uiRoot, "STEERING");
+		cinematicGO = GameUtil.FindChildByName(uiRoot, "HUD_CINEMATIC");
 		
-		pauseBG = GameUtil.FindChildByName(be, "HUD_PAUSE_BG").GetComponent<UIButton>();
-		leftBG = GameUtil.FindChildByName(be, "HUD_LEFT_BG").GetComponent<UIButton>();
-		rightBG = GameUtil.FindChildByName(be, "HUD_RIGHT_BG").GetComponent<UIButton>();
-		mpkpTB = GameUtil.FindChildByName(be, "HUD_MPH_KPH").GetComponent<UIStateToggleBtn>();
+		pauseBG = GameUtil.FindChildByName(uiRoot, "HUD_PAUSE_BG").GetComponent<UIButton>();
+		leftBG = GameUtil.FindChildByName(uiRoot, "HUD_LEFT_BG").GetComponent<UIButton>();
+		rightBG = GameUtil.FindChildByName(uiRoot, "HUD_RIGHT_BG").GetComponent<UIButton>();
+		mpkpTB = GameUtil.FindChildByName(uiRoot, "HUD_MPH_KPH").GetComponent<UIStateToggleBtn>();
 		
 		// Detached from the HUD root, so HideAll and ShowHUD, which toggle the root recursively,
 		// do not switch these two on or off.
@@ -230,8 +230,8 @@ public class HUDController : UIBase
 		// never by itself.
 		timerRef = (Timer)timerText.gameObject.AddComponent(typeof(Timer));
 		
-		damageController = (DamageController)be.AddComponent(typeof(DamageController));
-		editModeHandler = (UIEditModeHandler)be.AddComponent(typeof(UIEditModeHandler));
+		damageController = (DamageController)uiRoot.AddComponent(typeof(DamageController));
+		editModeHandler = (UIEditModeHandler)uiRoot.AddComponent(typeof(UIEditModeHandler));
 		
 		editModeHandler.InitializeEditMode();
 		
@@ -245,13 +245,13 @@ public class HUDController : UIBase
 		
 		gasType = GAME_SETTINGS.ControlType;
 		
-		be.AddComponent(typeof(minimapController));
-		be.AddComponent(typeof(HandbrakeController));
-		be.AddComponent(typeof(SteeringWheelController));
-		be.AddComponent(typeof(ThrottleController));
-		be.AddComponent(typeof(PedalController));
+		uiRoot.AddComponent(typeof(minimapController));
+		uiRoot.AddComponent(typeof(HandbrakeController));
+		uiRoot.AddComponent(typeof(SteeringWheelController));
+		uiRoot.AddComponent(typeof(ThrottleController));
+		uiRoot.AddComponent(typeof(PedalController));
 		
-		carAngleIndicator = GameUtil.FindChildByName(be, "HUD_CARANGLE_INDICATOR");
+		carAngleIndicator = GameUtil.FindChildByName(uiRoot, "HUD_CARANGLE_INDICATOR");
 		
 		// Everything is hidden at once, then only the cinematic view is switched back on; it is
 		// destroyed when the countdown starts.
@@ -365,7 +365,7 @@ public class HUDController : UIBase
 	public void HideAll()
 	{
 		hudIsVisible = false;
-		be.SetActiveRecursively(false);
+		uiRoot.SetActiveRecursively(false);
 	}
 	
 	public void StartCountDown()
@@ -378,7 +378,7 @@ public class HUDController : UIBase
 	//
 	public void ShowHUD()
 	{
-		be.SetActiveRecursively(true);
+		uiRoot.SetActiveRecursively(true);
 		
 		// The tire-mark image is switched off again after the recursive activation above turned it
 		// on.
@@ -412,13 +412,13 @@ public class HUDController : UIBase
 		
 		if (GameManager.Instance.PlayMode == ePlayMode.playmode_practice)
 		{
-			be.transform.FindChild("HUD_BG/HUD_LAP_ICON").gameObject.SendMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
-			be.transform.FindChild("HUD_BG/HUD_TIME_ICON").gameObject.SendMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
+			uiRoot.transform.FindChild("HUD_BG/HUD_LAP_ICON").gameObject.SendMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
+			uiRoot.transform.FindChild("HUD_BG/HUD_TIME_ICON").gameObject.SendMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
 		}
 
 		if (GameManager.Instance.PlayMode == ePlayMode.playmode_tutorial)
 		{
-			be.transform.FindChild("HUD_BG/HUD_LAP_ICON").gameObject.SendMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
+			uiRoot.transform.FindChild("HUD_BG/HUD_LAP_ICON").gameObject.SendMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	

@@ -67,7 +67,7 @@ public class PauseMenuController : UIBase
 		RegisterPanelButtonMethod( "UI3MainSettingsBtn", "SetMainSettingsVisible" );
 		RegisterPanelButtonMethod( "UI4AdjustControlsBtn", "SetAdjustControlsVisible" );
 
-		GameObject UI1MainSettingsBtnGO = GameUtil.FindChildByName(m_gameOptionsPanel, "UI1MainMenuBtn");
+		GameObject UI1MainMenuBtnGO = GameUtil.FindChildByName(m_gameOptionsPanel, "UI1MainMenuBtn");
 		GameObject UI2ExitRaceBtnGO = GameUtil.FindChildByName(m_gameOptionsPanel, "UI2ExitRaceBtn");
 		GameObject UI5ResumeGameBtnGO = GameUtil.FindChildByName(m_gameOptionsPanel, "UI5ResumeGameBtn");
 		GameObject UI3MainSettingsBtnGO = GameUtil.FindChildByName(m_gameOptionsPanel, "UI3MainSettingsBtn");
@@ -75,8 +75,8 @@ public class PauseMenuController : UIBase
 
 		// Gamepad links for the options panel run top to bottom: main menu, exit race, main
 		// settings, adjust controls, resume. The first and last buttons have no link past the end.
-		AddNavButton(UI1MainSettingsBtnGO, null, null, null, new GameObject[] {UI2ExitRaceBtnGO}, "OnMainMenu", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-		AddNavButton(UI2ExitRaceBtnGO, null, null, new GameObject[] {UI1MainSettingsBtnGO}, new GameObject[] {UI3MainSettingsBtnGO}, "OnExitRace", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(UI1MainMenuBtnGO, null, null, null, new GameObject[] {UI2ExitRaceBtnGO}, "OnMainMenu", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+		AddNavButton(UI2ExitRaceBtnGO, null, null, new GameObject[] {UI1MainMenuBtnGO}, new GameObject[] {UI3MainSettingsBtnGO}, "OnExitRace", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
 		AddNavButton(UI3MainSettingsBtnGO, null, null, new GameObject[] {UI2ExitRaceBtnGO}, new GameObject[] {UI4AdjustControlsBtnGO}, "SetMainSettingsVisible", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
 		AddNavButton(UI4AdjustControlsBtnGO, null, null, new GameObject[] {UI3MainSettingsBtnGO}, new GameObject[] {UI5ResumeGameBtnGO}, "SetAdjustControlsVisible", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
 		AddNavButton(UI5ResumeGameBtnGO, null, null, new GameObject[] {UI4AdjustControlsBtnGO}, null, "OnResume", NavigationAction.HighLightItem, NavigationAction.HighLightItem);

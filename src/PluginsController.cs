@@ -122,8 +122,8 @@ public class PluginsController : MonoBehaviour
 				adSystem.InitServerInfo("http://ads.example/ads/md.admob_status.php?pub=dmc2_lite_android");
 				adSystem.Initialize("YOUR_ADMOB_PUBLISHER_ID", newPlacementIds);
 				
-				GameObject louAdmanagerObject=new GameObject("_OldAdSystem");
-				RRAdSystemOld adSystemOld=louAdmanagerObject.AddComponent<RRAndroidAdSystemOld>();
+				GameObject oldAdmanagerObject=new GameObject("_OldAdSystem");
+				RRAdSystemOld adSystemOld=oldAdmanagerObject.AddComponent<RRAndroidAdSystemOld>();
 				adSystemOld.Initialize(requestUrl, placementIds);
 			}
 			hasInitialized=true;

@@ -68,13 +68,13 @@ public class PopUpController : UIBase {
 	
 	public void RemakePrefab()
 	{
-		Destroy(prefabl);
-		prefabl = null;	//reload it from disk
+		Destroy(prefab);
+		prefab = null;	//reload it from disk
 		Initialize();
 	}
 	
 	public void Initialize() {
-		if (prefabl==null) {
+		if (prefab==null) {
 			switch (CONST.UI_LOADER_TYPE) {
                 case eUIResourceLoader.ResourcesDirectory:
                     CreatePopupFromResources();
@@ -93,9 +93,9 @@ public class PopUpController : UIBase {
         string	strLangSuffix = GAME_SETTINGS.PrefabLanguageSuffix;
 		string assetPath = CONST.UI_PREFAB_BASE_RESOURCES_PATH + "POPUPS_" + CONST.GetResolutionText() + strLangSuffix;
 		
-		prefabl = Instantiate(Resources.Load(assetPath)) as GameObject;
-		prefabl.transform.localScale = new Vector3(CONST.WIDTH_RATIO,CONST.HEIGHT_RATIO,1.0f);
-		DontDestroyOnLoad(prefabl);
+		prefab = Instantiate(Resources.Load(assetPath)) as GameObject;
+		prefab.transform.localScale = new Vector3(CONST.WIDTH_RATIO,CONST.HEIGHT_RATIO,1.0f);
+		DontDestroyOnLoad(prefab);
 		
 		ConfigAll();
 	}
@@ -105,12 +105,12 @@ public class PopUpController : UIBase {
 		string file = assetPath + ".unity3d";
 		
 		AssetBundle asset = AssetBundle.CreateFromFile(file);
-		prefabl = Instantiate(asset.mainAsset) as GameObject;
+		prefab = Instantiate(asset.mainAsset) as GameObject;
 		asset.Unload(false);
 		
-		prefabl.transform.localScale = new Vector3(CONST.WIDTH_RATIO,CONST.HEIGHT_RATIO,1.0f);
+		prefab.transform.localScale = new Vector3(CONST.WIDTH_RATIO,CONST.HEIGHT_RATIO,1.0f);
 		//don't destory on load of the prefab load
-		DontDestroyOnLoad(prefabl);
+		DontDestroyOnLoad(prefab);
 		
 		ConfigAll();
 	}
@@ -121,13 +121,13 @@ public class PopUpController : UIBase {
 		string file = assetPath + ".unity3d";
 		www = new WWW(file);
 		yield return www;
-		prefabl = Instantiate(www.assetBundle.mainAsset) as GameObject;
+		prefab = Instantiate(www.assetBundle.mainAsset) as GameObject;
 		www.assetBundle.Unload(false);
 		www.Dispose();
 		www = null;
 
-		prefabl.transform.localScale = new Vector3(CONST.WIDTH_RATIO,CONST.HEIGHT_RATIO,1.0f);
-		DontDestroyOnLoad(prefabl);
+		prefab.transform.localScale = new Vector3(CONST.WIDTH_RATIO,CONST.HEIGHT_RATIO,1.0f);
+		DontDestroyOnLoad(prefab);
 		
 		ConfigAll();
 	}
@@ -136,7 +136,7 @@ public class PopUpController : UIBase {
 		GameObject goLocal = null;
 		
 		//SET ROOT INTERFACE OBJECT
-		rootGO = prefabl.transform.FindChild("UIRoot").gameObject;
+		rootGO = prefab.transform.FindChild("UIRoot").gameObject;
 		trackTextRoot = rootGO.transform.FindChild("UITextTrack").gameObject;
 		normalTextRoot = rootGO.transform.FindChild("UITextLayer").gameObject;
 		buttonGO = rootGO.transform.FindChild("UIButtonLayer").gameObject;

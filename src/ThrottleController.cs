@@ -336,33 +336,33 @@ public class ThrottleController : MonoBehaviour
     {
         m_throttleActive = GAME_SETTINGS.ControlType == eControlType.throttle;
 
-        string throttleBarA;
-        string throttleBarB;
-        string throttleReverseButtonA;
-        string throttleReverseButtonB;
+        string chosenBarName;
+        string unusedBarName;
+        string chosenReverseButtonName;
+        string unusedReverseButtonName;
         if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_a)
         {
-            throttleBarA = "THROTTLEBAR_A";
-            throttleReverseButtonA = "THROTTLE_REVERSE_ARROW_A";
-            throttleBarB = "THROTTLEBAR_B";
-            throttleReverseButtonB = "THROTTLE_REVERSE_ARROW_B";
+            chosenBarName = "THROTTLEBAR_A";
+            chosenReverseButtonName = "THROTTLE_REVERSE_ARROW_A";
+            unusedBarName = "THROTTLEBAR_B";
+            unusedReverseButtonName = "THROTTLE_REVERSE_ARROW_B";
         }
         else
         {
-            throttleBarA = "THROTTLEBAR_B";
-            throttleReverseButtonA = "THROTTLE_REVERSE_ARROW_B";
-            throttleBarB = "THROTTLEBAR_A";
-            throttleReverseButtonB = "THROTTLE_REVERSE_ARROW_A";
+            chosenBarName = "THROTTLEBAR_B";
+            chosenReverseButtonName = "THROTTLE_REVERSE_ARROW_B";
+            unusedBarName = "THROTTLEBAR_A";
+            unusedReverseButtonName = "THROTTLE_REVERSE_ARROW_A";
         }
 
-        m_throttleBar = GameUtil.FindChildByName(gameObject, throttleBarB).GetComponent<UIProgressBar>();
-        m_reverseButton = GameUtil.FindChildByName(gameObject, throttleReverseButtonB).GetComponent<UIStateToggleBtn>();
+        m_throttleBar = GameUtil.FindChildByName(gameObject, unusedBarName).GetComponent<UIProgressBar>();
+        m_reverseButton = GameUtil.FindChildByName(gameObject, unusedReverseButtonName).GetComponent<UIStateToggleBtn>();
 
         m_throttleBar.Hide(true);
         m_reverseButton.Hide(true);
 
-        m_throttleBar = GameUtil.FindChildByName(gameObject, throttleBarA).GetComponent<UIProgressBar>();
-        m_reverseButton = GameUtil.FindChildByName(gameObject, throttleReverseButtonA).GetComponent<UIStateToggleBtn>();
+        m_throttleBar = GameUtil.FindChildByName(gameObject, chosenBarName).GetComponent<UIProgressBar>();
+        m_reverseButton = GameUtil.FindChildByName(gameObject, chosenReverseButtonName).GetComponent<UIStateToggleBtn>();
 
         m_throttleBar.Hide(!m_throttleActive);
         m_reverseButton.Hide(!m_throttleActive);

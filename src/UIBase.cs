@@ -33,15 +33,15 @@ public class UIButtonNavigation
 
 /// <summary>
 /// Base of the UI screens. When prefabName is set, Awake loads that prefab after loadingDelay into
-/// be, scales it to the screen, then runs Initialize; isInit is true after that. It also keeps the
+/// uiRoot, scales it to the screen, then runs Initialize; isInit is true after that. It also keeps the
 /// gamepad navigation between the buttons a screen registers with AddNavButton.
 /// </summary>
 public class UIBase : MonoBehaviour
 {
 	public string prefabName = string.Empty;
 	public float loadingDelay = 0.0f;
-	public GameObject prefabl;
-	public GameObject be;
+	public GameObject prefab;
+	public GameObject uiRoot;
 	public bool isInit = false;
 
 	protected UIButtonNavigation currentNav = null;
@@ -82,22 +82,22 @@ public class UIBase : MonoBehaviour
 		switch (CONST.UI_LOADER_TYPE)
 		{
 		case eUIResourceLoader.ResourcesDirectory:
-			be = Instantiate(Resources.Load(CONST.UI_PREFAB_BASE_RESOURCES_PATH + assetName)) as GameObject;
+			uiRoot = Instantiate(Resources.Load(CONST.UI_PREFAB_BASE_RESOURCES_PATH + assetName)) as GameObject;
 			break;
 		case eUIResourceLoader.StreamingDirectory:
 			WWW www = new WWW(CONST.UI_PREFAB_BASE_STREAMING_PATH + assetName + ".unity3d");
 			yield return www;
-			be = Instantiate(www.assetBundle.mainAsset) as GameObject;
+			uiRoot = Instantiate(www.assetBundle.mainAsset) as GameObject;
 			www.Dispose();
 			break;
 		case eUIResourceLoader.LocalAssetBundleDirectory:
 			AssetBundle bundle = AssetBundle.CreateFromFile(CONST.UI_PREFAB_BASE_LOCAL_PATH + assetName + ".unity3d");
-			be = Instantiate(bundle.mainAsset) as GameObject;
+			uiRoot = Instantiate(bundle.mainAsset) as GameObject;
 			bundle.Unload(false);
 			break;
 		}
 
-		be.transform.localScale = new Vector3(CONST.WIDTH_RATIO, CONST.HEIGHT_RATIO, 1.0f);
+		uiRoot.transform.localScale = new Vector3(CONST.WIDTH_RATIO, CONST.HEIGHT_RATIO, 1.0f);
 		Initialize();
 		isInit = true;
 	}
