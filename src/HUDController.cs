@@ -51,8 +51,8 @@ public class HUDController : UIBase
 	private bool hudIsVisible = false;
 	
 	/// <summary>
-	/// Input latches: -1 means the key was never pressed, 1 held, 0 released. They make the stop
-	/// call fire once on release and not every idle frame.
+	/// Input latches: -1 means the key was never pressed, 1 held, 0 released (the throttle's goes
+	/// back to -1). They make the stop call fire once on release and not every idle frame.
 	/// </summary>
 	private int ThrottleHandled = -1;
 	private int ReverseHandled = -1;
