@@ -91,7 +91,6 @@ public class PluginsController : MonoBehaviour
 			if(CONST.APP_TYPE==eAppType.lite){
 				GameObject admanagerObj=new GameObject("_AdSystem");
 				 
-				string requestUrl = REQUEST_URL;
 				Dictionary<ePlacementIdOld, string> placementIds = new Dictionary<ePlacementIdOld, string>()
 				{
 					{ ePlacementIdOld.MREC1_OLD, "YOUR_ADMOB_MREC1_UNIT_ID" },
@@ -124,7 +123,7 @@ public class PluginsController : MonoBehaviour
 				
 				GameObject oldAdmanagerObject=new GameObject("_OldAdSystem");
 				RRAdSystemOld adSystemOld=oldAdmanagerObject.AddComponent<RRAndroidAdSystemOld>();
-				adSystemOld.Initialize(requestUrl, placementIds);
+				adSystemOld.Initialize(REQUEST_URL, placementIds);
 			}
 			hasInitialized=true;
 		}

@@ -168,16 +168,16 @@ public class PopUpController : UIBase {
 		// SET TEXT
 		//title
 		goLocal = rootGO.transform.FindChild("UITextLayer/UITextTitle").gameObject;
-		popupTitle = (SpriteText)goLocal.GetComponent<SpriteText>();
+		popupTitle = goLocal.GetComponent<SpriteText>();
 		//body
 		goLocal = rootGO.transform.FindChild("UITextLayer/UITextBody").gameObject;
-		popupBody = (SpriteText)goLocal.GetComponent<SpriteText>();
+		popupBody = goLocal.GetComponent<SpriteText>();
 		//price
 		goLocal = rootGO.transform.FindChild("UITextLayer/UITextPrice").gameObject;
-		priceText = (SpriteText)goLocal.GetComponent<SpriteText>();
+		priceText = goLocal.GetComponent<SpriteText>();
 		//cost
 		goLocal = rootGO.transform.FindChild("UITextLayer/UITextCost").gameObject;
-		costText = (SpriteText)goLocal.GetComponent<SpriteText>();
+		costText = goLocal.GetComponent<SpriteText>();
 
 		// Add RRInput navigation stuff
 		AddNavButton(leftButton.gameObject, null, new GameObject[]{rightButton.gameObject}, null, null, "OnCancel", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
@@ -208,11 +208,11 @@ public class PopUpController : UIBase {
 		SpriteText sptLocal = null;
 	
 		goLocal = upgradeRoot.transform.FindChild("UITextBody").gameObject;
-		sptLocal = (SpriteText)goLocal.GetComponent<SpriteText>();
+		sptLocal = goLocal.GetComponent<SpriteText>();
 		sptLocal.Text = Language.Get("lite_upgrade_text").ToUpper();
 		
 		goLocal = upgradeRoot.transform.FindChild("UITextTitle").gameObject;
-		sptLocal = (SpriteText)goLocal.GetComponent<SpriteText>();
+		sptLocal = goLocal.GetComponent<SpriteText>();
 		sptLocal.Text = Language.Get("lite_upgrade_title").ToUpper();
 		
 		rightButton.gameObject.SetActiveRecursively(false);
@@ -365,11 +365,11 @@ public class PopUpController : UIBase {
 		leftButton.BroadcastMessage("SetTextByForce",Language.Get("cancel").ToUpper(),SendMessageOptions.DontRequireReceiver);
 		
 		GameObject goLocal = trackTextRoot.transform.FindChild("UITextPrice").gameObject;
-		SpriteText sptLocal = (SpriteText)goLocal.GetComponent<SpriteText>();
+		SpriteText sptLocal = goLocal.GetComponent<SpriteText>();
 		sptLocal.Text = " $" + price.ToString("N0");
 		
 		goLocal = trackTextRoot.transform.FindChild("UITextCost").gameObject;
-		sptLocal = (SpriteText)goLocal.GetComponent<SpriteText>();
+		sptLocal = goLocal.GetComponent<SpriteText>();
 		sptLocal.Text = Language.Get("speedshop_cost");
 		
 		if(onPopupOpen != null)

@@ -20,7 +20,7 @@ public class UISliderExtention : MonoBehaviour
 	Camera m_uiCamera = null;
 	
 	void Awake () {
-		m_slider = gameObject.GetComponent<UISlider>() as UISlider;
+		m_slider = gameObject.GetComponent<UISlider>();
 		// Requires a GameObject named UICamera in the scene.
 		m_uiCamera = GameObject.Find("UICamera").GetComponent<Camera>();
 	}

@@ -78,7 +78,7 @@ public class VersionCheck : MonoBehaviour
                 try
                 {
                     XMLParser xmlParser = new XMLParser();
-                    XMLNode xmlNode = (XMLNode)xmlParser.Parse(resultWWW.text);
+                    XMLNode xmlNode = xmlParser.Parse(resultWWW.text);
                     // The expected path is versions, then each platform, then type, then version.
                     // The matching type's last version entry counts as the newest.
                     XMLNodeList platformNodeList = xmlNode.GetNodeList("versions>0>platform");
